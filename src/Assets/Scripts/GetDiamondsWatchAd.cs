@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+public class GetDiamondsWatchAd : MonoBehaviour
+{
+    public void WatchAd()
+    {
+        AdManager.ShowAd(GetDiamondshandle);
+    }
+
+    private void GetDiamondshandle(ShowResult result)
+    {
+        switch (result)
+        {
+            case ShowResult.Finished:
+                Diamonds.AddAmountOfDiamonds(10);
+                break;
+            case ShowResult.Skipped:
+                Diamonds.AddAmountOfDiamonds(1);
+                break;
+            case ShowResult.Failed:
+                Diamonds.AddAmountOfDiamonds(1);
+                break;
+        }
+    }
+}
