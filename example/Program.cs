@@ -74,7 +74,7 @@ public static class Program
             }
             if (Bird.transform.position.y < -1)
             {
-                Input.Press(KeyCode.Space);
+                Input.BeginTouch();
             }
             Engine.RunFrame();
         }

@@ -32,7 +32,7 @@ namespace UnityEngine
                 clone.awoken = clone.started = false;
                 copy.components.Add(clone);
             }
-            foreach (Transform child in original.transform.children.ToArray())
+            foreach (Transform child in original.transform.children)
             {
                 Instantiate(child.gameObject, copy.transform);
             }
