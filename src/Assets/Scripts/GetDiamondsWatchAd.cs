@@ -5,10 +5,10 @@ public class GetDiamondsWatchAd : MonoBehaviour
 {
     public void WatchAd()
     {
-        AdManager.ShowAd(GetDiamondshandle);
+        AdManager.ShowAd(GetDiamondsHandle);
     }
 
-    private void GetDiamondshandle(ShowResult result)
+    private void GetDiamondsHandle(ShowResult result)
     {
         switch (result)
         {
