@@ -18,9 +18,8 @@ public class EndLevel : MonoBehaviour
             int addedDiamonds = Diamonds.AddDiamondsPerScore(ScoreManager.score);
             addedDiamondstext.text = "+" + addedDiamonds;
 
-            int currentScore;
             Scene activeScene = SceneManager.GetActiveScene();
-            currentScore = PlayerPrefs.GetInt(activeScene.name + "_score", 0);
+            int currentScore = PlayerPrefs.GetInt(activeScene.name + "_score", 0);
             if (currentScore < ScoreManager.score)
             {
                 PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "_score", ScoreManager.score);
