@@ -22,7 +22,7 @@ public class EndLevel : MonoBehaviour
             int currentScore = PlayerPrefs.GetInt(activeScene.name + "_score", 0);
             if (currentScore < ScoreManager.score)
             {
-                PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "_score", ScoreManager.score);
+                PlayerPrefs.SetInt(activeScene.name + "_score", ScoreManager.score);
             }
         }
     }
